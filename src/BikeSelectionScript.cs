@@ -34,9 +34,8 @@ public class BikeSelectionScript : MonoBehaviour
         ConDia.SetActive(false);
         NotEDia.SetActive(false);
 
-        // GetFloat returns 0 for a missing key, so a first visit seeds 300 coins. A saved balance
-        // of exactly 0 is also reseeded to 300.
-        if (PlayerPrefs.GetFloat("Coins") == 0)
+        // A first visit seeds 300 coins.
+        if (!PlayerPrefs.HasKey("Coins"))
         {
             PlayerPrefs.SetFloat("Coins", 300);
         }

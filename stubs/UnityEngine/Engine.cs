@@ -138,6 +138,8 @@ namespace UnityEngine
             ? File.ReadLines(path).Select(line => line.Split('=')).ToDictionary(p => p[0], p => float.Parse(p[1], CultureInfo.InvariantCulture))
             : new Dictionary<string, float>();
 
+        public static bool HasKey(string key) => Load().ContainsKey(key);
+
         public static float GetFloat(string key) => Load().GetValueOrDefault(key);
 
         public static int GetInt(string key) => (int)GetFloat(key);
