@@ -52,10 +52,10 @@ public class LevelManager : MonoBehaviour
         PlayerPrefs.SetInt("Levels", value);
           AdManager.instence.ShowInterstitial();
         loadingPanel.SetActive(true);
-        StartCoroutine(LoadScene1());
+        StartCoroutine(LoadGameScene());
     }
 
-    IEnumerator LoadScene1()
+    IEnumerator LoadGameScene()
 
     {
 
@@ -81,10 +81,10 @@ public class LevelManager : MonoBehaviour
         buttontap.Play();
         AdManager.instence.ShowUnityAd();
         loadingPanel.SetActive(true);
-        StartCoroutine(LoadScene2());
+        StartCoroutine(LoadMainScene());
     }
 
-    IEnumerator LoadScene2()
+    IEnumerator LoadMainScene()
 
     {
 

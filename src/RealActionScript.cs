@@ -31,9 +31,9 @@ public class RealActionScript : MonoBehaviour
     }
     public void PlayCounter()
     {
-        StartCoroutine(LoadScene2());
+        StartCoroutine(LoadMainScene());
     }
-    IEnumerator LoadScene2()
+    IEnumerator LoadMainScene()
 
     {
         async = SceneManager.LoadSceneAsync("Main");
