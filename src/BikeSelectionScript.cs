@@ -17,7 +17,7 @@ public class BikeSelectionScript : MonoBehaviour
     public GameObject NextBtn, BuyBtn,LeftButton,RightButton,ConDia,NotEDia;
 
     public Text CoinText;
-    float TempFloat;
+    float coins;
     bool WalkNow;
     private int counter;
     float distance;
@@ -39,11 +39,11 @@ public class BikeSelectionScript : MonoBehaviour
         {
             PlayerPrefs.SetFloat("Coins", 300);
         }
-        TempFloat = (PlayerPrefs.GetFloat("Coins"));
+        coins = PlayerPrefs.GetFloat("Coins");
 
         // The first boat is always marked owned, so it never shows as locked.
         PlayerPrefs.SetInt(Cars[0].name, 1);
-        CoinText.text = TempFloat.ToString();
+        CoinText.text = coins.ToString();
     }
     int limit = 500;
     void Update()
@@ -126,7 +126,7 @@ public class BikeSelectionScript : MonoBehaviour
 
     public void Buy()
     {
-        if (TempFloat < UnlockPrice[counter])
+        if (coins < UnlockPrice[counter])
         {
             AdManager.instence.ShowChartBoost();
             NotEDia.SetActive(true);
@@ -136,10 +136,10 @@ public class BikeSelectionScript : MonoBehaviour
             ConDia.SetActive(true);
             // For example, 300 coins and a price of 250 leave 50, which is saved as the new
             // balance.
-            TempFloat = TempFloat - UnlockPrice[counter];
+            coins = coins - UnlockPrice[counter];
             PlayerPrefs.SetInt(Cars[counter].name, 1);
-            PlayerPrefs.SetFloat("Coins", TempFloat);
-            CoinText.text = TempFloat.ToString();
+            PlayerPrefs.SetFloat("Coins", coins);
+            CoinText.text = coins.ToString();
 
             LockImg.SetActive(false);
             NextBtn.SetActive(true);
