@@ -158,9 +158,9 @@ public class BikeSelectionScript : MonoBehaviour
     /// <summary>
     /// Shared close handler. The button passes in the dialog to hide.
     /// </summary>
-    public void Ok(GameObject D)
+    public void Ok(GameObject dialog)
     {
-        D.SetActive(false);
+        dialog.SetActive(false);
     }
 
 }
